@@ -26,6 +26,8 @@ namespace midibind
 		public ScriptInvoker()
 		{
 			lua = new Lua();
+			// Lua strings hold the UTF-8 that LoadString hands over, so they are read back as UTF-8.
+			lua.State.Encoding = Encoding.UTF8;
 		}
 
 		public void SetKeySender( KeySender ks )
@@ -39,6 +41,8 @@ namespace midibind
 		{
 			if ( File.Exists( filename ) == false )
 			{
+				// As in LoadString, a failed load leaves no handlers active.
+				DisposeTable();
 				ScriptError( "ファイル " + filename + " は存在しません" );
 				return;
 			}
@@ -93,7 +97,7 @@ namespace midibind
 
 			// A script must end by returning a table; its fields are looked up by event name in
 			// Call.
-			if ( result == null || !( ( result[ 0 ] ) is LuaTable ) )
+			if ( result == null || result.Length == 0 || !( ( result[ 0 ] ) is LuaTable ) )
 			{
 				ScriptError( "スクリプトの末尾でテーブルを返す必要があります" );
 				return;

@@ -41,8 +41,10 @@ namespace midibind
 		/// An existing vk.xml is always preferred; the defaults are written only when it is
 		/// missing, so user edits persist.
 		/// </summary>
-		public VirtualkeyConverter()
+		public VirtualkeyConverter( ScriptError scriptError )
 		{
+			// The handler is joined before loading, so an error in vk.xml reaches it.
+			ScriptError += scriptError;
 			path = ApplicationPath.SettingPath();
 			filename = path + "vk.xml";
 
