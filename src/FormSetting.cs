@@ -4,15 +4,14 @@ using System.Windows.Forms;
 namespace midibind
 {
 	/// <summary>
-	/// The program's one window: creates the MIDI hub, the script files, the script invoker and the
-	/// key converter once, and joins their events.
+	/// The program's one window: creates the MIDI hub, the script files, the script invoker, the key
+	/// converter and the key sender once, and joins their events.
 	/// </summary>
 	partial class FormSetting : Form
 	{
 		MidiHub midiHub = new MidiHub();
 		ScriptFileManager scriptFileManager = new ScriptFileManager();
 		ScriptInvoker scriptInvoker = new ScriptInvoker();
-		VirtualkeyConverter virtualkeyConverter;
 		string loadedScript;
 
 		public FormSetting()
@@ -20,8 +19,7 @@ namespace midibind
 			InitializeComponent();
 
 			scriptInvoker.ScriptError += addLog;
-			virtualkeyConverter = new VirtualkeyConverter( addLog );
-			scriptInvoker.SetKeySender( new KeySender( virtualkeyConverter ) );
+			scriptInvoker.SetKeySender( new KeySender( new VirtualkeyConverter( addLog ) ) );
 
 			// Both arrive on other threads; the Lua state and the controls are used on this one only.
 			midiHub.Received += ( name , value ) => BeginInvoke( (Action)( () => scriptInvoker.Call( name , value ) ) );
