@@ -34,9 +34,9 @@ namespace midibind.Tests
 				Until( () => new FileInfo( Environment.GetEnvironmentVariable( "USER32_LOG" ) ).Length > 0 );
 			} );
 
-			var form = new FormSetting();
 			try
 			{
+				var form = new FormSetting();
 				form.Show();
 				var device = (ComboBox)form.Controls[ "comboBoxDevice" ];
 				var script = (ComboBox)form.Controls[ "comboBoxScript" ];
