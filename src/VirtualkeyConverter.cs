@@ -171,13 +171,23 @@ namespace midibind
 				// External entities and DTDs are not resolved while reading the settings file.
 				reader.XmlResolver = null;
 				var se = new XmlSerializer( typeof( VirtualkeySetting ) );
-				// An unreadable file leaves the dictionary empty, so every lookup returns 0.
-				if ( se.CanDeserialize( reader ) == false )
+				VirtualkeySetting setting;
+				// An unreadable file, whether of another root, not well-formed or of the wrong shape,
+				// leaves the dictionary empty, so every lookup returns 0.
+				try
+				{
+					if ( se.CanDeserialize( reader ) == false )
+					{
+						ScriptError( "バーチャルキー設定を解析できません" );
+						return;
+					}
+					setting = se.Deserialize( reader ) as VirtualkeySetting;
+				}
+				catch ( Exception e ) when ( e is XmlException || e is InvalidOperationException )
 				{
 					ScriptError( "バーチャルキー設定を解析できません" );
 					return;
 				}
-				var setting = se.Deserialize( reader ) as VirtualkeySetting;
 				constructDictionary( setting );
 			}
 		}

@@ -30,7 +30,7 @@ namespace midibind
 			public Int16 ScanCode;
 			public int Flags;
 			public int Time;
-			public int ExtraInfo;
+			public IntPtr ExtraInfo;
 		}
 
 		[StructLayout( LayoutKind.Sequential )]
@@ -41,7 +41,7 @@ namespace midibind
 			public int Data;
 			public int Flags;
 			public int Time;
-			public int ExtraInfo;
+			public IntPtr ExtraInfo;
 		}
 
 		public struct HardwareInput
@@ -52,20 +52,28 @@ namespace midibind
 		}
 
 		/// <summary>
-		/// The three members overlap at offset 4 to mirror the native union; Type selects which one
-		/// is read.
+		/// The three members overlap to mirror the native union; Type selects which one is read.
 		/// </summary>
 		[StructLayout( LayoutKind.Explicit )]
-		public struct Input
+		public struct InputUnion
 		{
 			[FieldOffset( 0 )]
-			public int Type;
-			[FieldOffset( 4 )]
 			public MouseInput Mouse;
-			[FieldOffset( 4 )]
+			[FieldOffset( 0 )]
 			public KeyboardInput Keyboard;
-			[FieldOffset( 4 )]
+			[FieldOffset( 0 )]
 			public HardwareInput Hardware;
+		}
+
+		/// <summary>
+		/// The union follows Type at its pointer-sized alignment: offset 4 in a 32-bit process, 8 in a
+		/// 64-bit one.
+		/// </summary>
+		[StructLayout( LayoutKind.Sequential )]
+		public struct Input
+		{
+			public int Type;
+			public InputUnion Union;
 		}
 
 		/// <summary>

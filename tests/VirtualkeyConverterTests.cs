@@ -26,5 +26,26 @@ namespace midibind.Tests
 				File.Delete( file );
 			}
 		}
+
+		[Fact]
+		public void UnreadableFileIsReportedAndMapsNoKey()
+		{
+			var file = ApplicationPath.SettingPath() + "vk.xml";
+			Directory.CreateDirectory( ApplicationPath.SettingPath() );
+			try
+			{
+				foreach ( var text in new[] { "" , "<vksetting><keymaps><keymap><code>x</code><alias>ENTER</alias></keymap></keymaps></vksetting>" } )
+				{
+					var errors = new List< string >();
+					File.WriteAllText( file , text );
+					Assert.Equal( 0 , new VirtualkeyConverter( errors.Add ).GetKeycode( "ENTER" ) );
+					Assert.Equal( new[] { "バーチャルキー設定を解析できません" } , errors );
+				}
+			}
+			finally
+			{
+				File.Delete( file );
+			}
+		}
 	}
 }

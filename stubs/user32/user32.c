@@ -1,38 +1,57 @@
-/* Stands in for Windows' user32 input calls. SendInput writes each record that it is handed, read
-   as midibind's WinAPI.Input lays it out, as one line: to standard output, or appended to the file
-   that the environment variable USER32_LOG names. MapVirtualKeyA has no keyboard layout and maps
-   no key, so it returns 0. */
+/* Stands in for Windows' user32 input calls. SendInput takes the native INPUT records and, as
+   Windows does, refuses them all, returning 0, when the size that it is handed is not theirs. It
+   writes each record as one line: to standard output, or appended to the file that the environment
+   variable USER32_LOG names. MapVirtualKeyA has no keyboard layout and maps no key, so it returns 0. */
+#include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
-#include <string.h>
+
+typedef struct
+{
+	int32_t dx , dy;
+	uint32_t mouseData , dwFlags , time;
+	uintptr_t dwExtraInfo;
+} MOUSEINPUT;
+
+typedef struct
+{
+	uint16_t wVk , wScan;
+	uint32_t dwFlags , time;
+	uintptr_t dwExtraInfo;
+} KEYBDINPUT;
+
+typedef struct
+{
+	uint32_t type;
+	union
+	{
+		MOUSEINPUT mi;
+		KEYBDINPUT ki;
+	};
+} INPUT;
 
 int MapVirtualKeyA( int code , int type )
 {
 	return 0;
 }
 
-void SendInput( int count , const unsigned char *inputs , int size )
+unsigned SendInput( unsigned count , const INPUT *inputs , int size )
 {
+	if ( size != sizeof( INPUT ) )
+	{
+		return 0;
+	}
 	const char *log = getenv( "USER32_LOG" );
 	FILE *out = log ? fopen( log , "a" ) : stdout;
-	for ( int i = 0 ; i < count ; i++ )
+	for ( unsigned i = 0 ; i < count ; i++ )
 	{
-		const unsigned char *p = inputs + i * size;
-		int type , flags , data;
-		unsigned short vk , scan;
-		memcpy( &type , p , 4 );
-		if ( type == 1 )
+		if ( inputs[ i ].type == 1 )
 		{
-			memcpy( &vk , p + 4 , 2 );
-			memcpy( &scan , p + 6 , 2 );
-			memcpy( &flags , p + 8 , 4 );
-			fprintf( out , "key vk=0x%x scan=0x%x flags=0x%x\n" , vk , scan , flags );
+			fprintf( out , "key vk=0x%x scan=0x%x flags=0x%x\n" , inputs[ i ].ki.wVk , inputs[ i ].ki.wScan , inputs[ i ].ki.dwFlags );
 		}
 		else
 		{
-			memcpy( &data , p + 12 , 4 );
-			memcpy( &flags , p + 16 , 4 );
-			fprintf( out , "mouse flags=0x%x data=%d\n" , flags , data );
+			fprintf( out , "mouse flags=0x%x data=%d\n" , inputs[ i ].mi.dwFlags , (int)inputs[ i ].mi.mouseData );
 		}
 	}
 	if ( log )
@@ -43,4 +62,5 @@ void SendInput( int count , const unsigned char *inputs , int size )
 	{
 		fflush( out );
 	}
+	return count;
 }
