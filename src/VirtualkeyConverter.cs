@@ -61,7 +61,7 @@ namespace midibind
 		{
 			// Aliases are upper case because GetKeycode upper-cases the lookup key before
 			// searching.
-			var keymap = new VirtualkeySetting()
+			var setting = new VirtualkeySetting()
 			{
 				keymaps = new List<VirtualkeyMap>()
 				{
@@ -155,12 +155,12 @@ namespace midibind
 			using ( var sw = new StreamWriter( filename ) )
 			{
 				var se = new XmlSerializer( typeof( VirtualkeySetting ) );
-				se.Serialize( sw , keymap );
+				se.Serialize( sw , setting );
 			}
 
 			// The dictionary is built from the in-memory defaults rather than re-reading the
 			// written file.
-			constructDictionary( keymap );
+			constructDictionary( setting );
 		}
 
 		void loadKeymap()
