@@ -24,14 +24,10 @@ namespace midibind
 		public List< MidiInput > GetInputs()
 		{
 			var inputs = InputDevice.InstalledDevices;
-			int len = inputs.Count;
 			var l = new List< MidiInput >();
-			for ( int i = 0 ; i < len ; i++ )
+			for ( int i = 0 ; i < inputs.Count ; i++ )
 			{
-				var id = i;
-				var name = inputs[i].Name;
-				var midiinput = new MidiInput( id , name );
-				l.Add( midiinput );
+				l.Add( new MidiInput( i , inputs[ i ].Name ) );
 			}
 
 			return l;
